@@ -1,0 +1,163 @@
+using System;
+
+namespace wr_Lib1.Zip
+{
+	using System;
+	using System.Collections;
+	using System.IO;
+	using java.io;
+	using java.util;
+	using java.util.zip;
+
+	public class EnumerationAdapter : IEnumerable
+	{
+		public EnumerationAdapter (EnumerationMethod method) {
+			if (null == method)
+			{
+				throw new ArgumentException();
+			}
+			m_Method = method;
+		}
+
+		public IEnumerator GetEnumerator () {
+			return new EnumerationWrapper(m_Method);
+		}
+    
+		private class EnumerationWrapper : IEnumerator
+		{
+			public EnumerationWrapper(EnumerationMethod method) {
+				m_Method = method;
+			}
+
+			public Object Current {
+				get {
+					return m_Current;
+				}
+			}
+
+			public void Reset () {
+				m_Wrapped = m_Method();
+
+				if (null == m_Wrapped) {
+					throw new InvalidOperationException();
+				}
+			}
+
+			public bool MoveNext () {
+				if (null == m_Wrapped) {
+					Reset();
+				}
+
+				bool bRet = m_Wrapped.hasMoreElements();
+                        
+				if (bRet) {
+					m_Current = m_Wrapped.nextElement();
+				}
+
+				return bRet;
+			}
+    
+			private EnumerationMethod m_Method;
+			private Enumeration m_Wrapped;
+			private Object m_Current;
+		}
+    
+		private EnumerationMethod m_Method;
+	}
+}
+
+namespace wr_Lib1.Zip
+{
+    using System;
+    using System.Collections;
+    using System.IO;
+    using java.io;
+    using java.util;
+    using java.util.zip;
+
+    public class wr_Zip2
+    {
+        public bool FileToZip(string cZipFile,string cFileName)
+        {
+            bool lReturn = false;
+            // get file name
+            string cPathFile = cFileName;
+            string[] aFName = cPathFile.Split('\\');
+            string cFile = aFName[aFName.Length-1];
+            string[] aExFile = cFile.Split('.');
+            string cExFile = aExFile[aExFile.Length - 1];
+                        
+
+            ZipOutputStream zippedOut = new ZipOutputStream(new FileOutputStream(cZipFile));
+            ZipEntry entry = new ZipEntry(cFile);
+            entry.setMethod(ZipEntry.DEFLATED);
+            zippedOut.putNextEntry(entry);
+            
+            FileInputStream input = new FileInputStream(cFileName);
+
+            sbyte[] buffer = new sbyte[1024];
+            int cnt = 0;
+            while ((cnt = input.read(buffer, 0, buffer.Length)) > 0)
+            {
+                zippedOut.write(buffer, 0, cnt);
+            }
+
+            input.close();
+            zippedOut.closeEntry();
+            zippedOut.close();
+
+            try
+            {
+                ZipFile z = new ZipFile(cZipFile);
+                z.close();
+                lReturn = true;
+            }
+            catch
+            {
+                Console.WriteLine("Bug confirmed!");
+            }
+
+            return lReturn;
+        }
+
+
+        public bool ExtractToFile(string cZipFile,string cPath)
+        {
+            bool lReturn = false;
+            string fileUnzipPath = cPath;
+            ZipFile zipFile = new ZipFile(cZipFile);
+            foreach (ZipEntry entryt in new EnumerationAdapter(new EnumerationMethod(zipFile.entries)))
+            {
+                if (!entryt.isDirectory())
+                {
+                    java.io.InputStream ips = zipFile.getInputStream(entryt);
+                    try
+                    {
+                        System.IO.Directory.CreateDirectory(fileUnzipPath + @"\" + Path.GetDirectoryName(entryt.getName()));
+                        java.io.FileOutputStream ops = new java.io.FileOutputStream(Path.Combine(fileUnzipPath + @"\" + Path.GetDirectoryName(entryt.getName()), Path.GetFileName(entryt.getName())));
+                        try
+                        {
+                            int count = 0;                                   
+                            sbyte[] buff = new sbyte[1024];
+                            while ((count = ips.read(buff)) >= 0)
+                            {
+                                ops.write(buff, 0, count);
+                            }
+                            lReturn = true;
+                        }
+                        finally
+                        {
+                            ops.close();
+                        }
+                    }
+                    finally
+                    {
+                        ips.close();
+                    }
+                }
+            }
+            zipFile.close();
+            return lReturn;
+        }
+    }
+}
