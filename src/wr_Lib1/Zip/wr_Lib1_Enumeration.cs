@@ -82,7 +82,7 @@ namespace wr_Lib1.Zip
             bool lReturn = false;
             // get file name
             string cPathFile = cFileName;
-            string[] aFName = cPathFile.Split('\\');
+            string[] aFName = cPathFile.Split(Path.DirectorySeparatorChar);
             string cFile = aFName[aFName.Length-1];
             string[] aExFile = cFile.Split('.');
             string cExFile = aExFile[aExFile.Length - 1];
@@ -133,8 +133,8 @@ namespace wr_Lib1.Zip
                     java.io.InputStream ips = zipFile.getInputStream(entryt);
                     try
                     {
-                        System.IO.Directory.CreateDirectory(fileUnzipPath + @"\" + Path.GetDirectoryName(entryt.getName()));
-                        java.io.FileOutputStream ops = new java.io.FileOutputStream(Path.Combine(fileUnzipPath + @"\" + Path.GetDirectoryName(entryt.getName()), Path.GetFileName(entryt.getName())));
+                        System.IO.Directory.CreateDirectory(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entryt.getName()));
+                        java.io.FileOutputStream ops = new java.io.FileOutputStream(Path.Combine(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entryt.getName()), Path.GetFileName(entryt.getName())));
                         try
                         {
                             int count = 0;                                   
