@@ -9,6 +9,11 @@ namespace wr_Lib1.Zip
 	using java.util;
 	using java.util.zip;
 
+	/// <summary>
+	///  Method Return java.util.Enumeration (ZipFile.entries)
+	/// </summary>
+	public delegate Enumeration EnumerationMethod();
+
 	public class EnumerationAdapter : IEnumerable
 	{
 		public EnumerationAdapter (EnumerationMethod method) {
