@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Text;
-using ALLANIX;
 using wr_Lib1.Security;
 using wr_Lib1.Xml.Serializtion;
 using wr_Lib1.Zip;
