@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Text;
 using wr_Lib1.Security;
 using wr_Lib1.Xml.Serializtion;
@@ -43,6 +44,7 @@ namespace ALLANIX.Tests
             Assert.NotEqual(cText, cCipher);
             Assert.Equal(cText, oEncrypt.DecryptBinString(cCipher, "key-กุญแจ"));
             Assert.NotEqual(cText, oEncrypt.DecryptBinString(cCipher, "another"));
+            Assert.Equal("", oEncrypt.DecryptBinString(oEncrypt.EncryptBinString("", "key"), "key"));
         }
 
         [Fact]
@@ -71,6 +73,7 @@ namespace ALLANIX.Tests
             Assert.Equal(0x78, bZip[0]);
             Assert.True(bZip.Length < oZip.ConvertStringToByteArray(cRepeat).Length);
             Assert.Equal(cRepeat, oZip.DecompressString(bZip));
+            Assert.Throws<InvalidDataException>(() => oZip.DecompressByte(bZip.Take(bZip.Length / 2).ToArray()));
         }
 
         [Fact]
@@ -99,6 +102,13 @@ namespace ALLANIX.Tests
             Assert.True(oZip.ExtractToFile(Path.Combine(cDir, "report.zip"), cOut));
             Assert.Equal(new string[] { Path.Combine(cOut, "report.txt") }, Directory.GetFiles(cOut, "*", SearchOption.AllDirectories));
             Assert.Equal(bData, File.ReadAllBytes(Path.Combine(cOut, "report.txt")));
+
+            // An entry named with ../ stays out of the folder's parent
+            java.util.zip.ZipOutputStream oOut = new java.util.zip.ZipOutputStream(new java.io.FileOutputStream(Path.Combine(cDir, "up.zip")));
+            oOut.putNextEntry(new java.util.zip.ZipEntry("../up.txt"));
+            oOut.close();
+            Assert.Throws<IOException>(() => oZip.ExtractToFile(Path.Combine(cDir, "up.zip"), cOut));
+            Assert.False(File.Exists(Path.Combine(cDir, "up.txt")));
         }
 
         [Fact]

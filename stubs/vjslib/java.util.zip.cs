@@ -60,6 +60,16 @@ namespace java.util.zip
             return oInflater.IsFinished;
         }
 
+        public bool needsInput()
+        {
+            return oInflater.IsNeedingInput;
+        }
+
+        public bool needsDictionary()
+        {
+            return oInflater.IsNeedingDictionary;
+        }
+
         public int inflate(sbyte[] aBuffer)
         {
             byte[] bData = new byte[aBuffer.Length];

@@ -69,7 +69,7 @@ namespace wr_Lib1.Security
             }
 
             // Shift Round Bit
-            for (nC3 = 0; nC3 < nMaxRound; nC3++)
+            for (nC3 = 0; nC3 < nMaxRound && nDataLen > 0; nC3++)
             {
                 nC1 = 0;
 
@@ -169,7 +169,7 @@ namespace wr_Lib1.Security
             }
 
             // Un Shift Round Bit
-            for (nC3 = 0; nC3 < nMaxRound; nC3++)
+            for (nC3 = 0; nC3 < nMaxRound && nDataLen > 0; nC3++)
             {
                 
                 nC1 = nDataLen-1;
@@ -255,9 +255,11 @@ namespace wr_Lib1.Security
             byte[] aKey = ConvertStringToByteArray(cKey);
             int nBuffer = 1024*1024;
 
-            int nLength=0;
-            int nPos=0;
+            long nLength=0;
+            long nPos=0;
             int nRead=0;
+            System.IO.FileStream fSRead = null;
+            System.IO.FileStream fSWrite = null;
 
             // Check File is Exists
             if (System.IO.File.Exists(cSrcFile))
@@ -265,15 +267,15 @@ namespace wr_Lib1.Security
                 try
                 {
                     // Read File
-                    System.IO.FileStream fSRead = new System.IO.FileStream(cSrcFile, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+                    fSRead = new System.IO.FileStream(cSrcFile, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     fSRead.Position = nPos;
-                    nLength = (int) fSRead.Length;
+                    nLength = fSRead.Length;
 
-                    System.IO.FileStream fSWrite = new System.IO.FileStream(cDesFile, System.IO.FileMode.Create);
+                    fSWrite = new System.IO.FileStream(cDesFile, System.IO.FileMode.Create);
                     while (nPos < nLength)
                     {
-                        nRead = nLength - nPos;
-                        if (nRead > nBuffer) { nRead = nBuffer; }
+                        nRead = nBuffer;
+                        if (nLength - nPos < nBuffer) { nRead = (int)(nLength - nPos); }
                         aByte = new byte[nRead];
                         nRead = fSRead.Read(aByte, 0, nRead);
 
@@ -293,6 +295,11 @@ namespace wr_Lib1.Security
 
                     nReturn = -2;
                 }
+                finally
+                {
+                    if (fSRead != null) { fSRead.Close(); }
+                    if (fSWrite != null) { fSWrite.Close(); }
+                }
             }
             else 
             { 
@@ -311,9 +318,11 @@ namespace wr_Lib1.Security
             byte[] aKey = ConvertStringToByteArray(cKey);
             int nBuffer = 1024 * 1024;
 
-            int nLength = 0;
-            int nPos = 0;
+            long nLength = 0;
+            long nPos = 0;
             int nRead = 0;
+            System.IO.FileStream fSRead = null;
+            System.IO.FileStream fSWrite = null;
 
             // Check File is Exists
             if (System.IO.File.Exists(cSrcFile))
@@ -321,15 +330,15 @@ namespace wr_Lib1.Security
                 try
                 {
                     // Read File
-                    System.IO.FileStream fSRead = new System.IO.FileStream(cSrcFile, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+                    fSRead = new System.IO.FileStream(cSrcFile, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     fSRead.Position = nPos;
-                    nLength = (int)fSRead.Length;
+                    nLength = fSRead.Length;
 
-                    System.IO.FileStream fSWrite = new System.IO.FileStream(cDesFile, System.IO.FileMode.Create);
+                    fSWrite = new System.IO.FileStream(cDesFile, System.IO.FileMode.Create);
                     while (nPos < nLength)
                     {
-                        nRead = nLength - nPos;
-                        if (nRead > nBuffer) { nRead = nBuffer; }
+                        nRead = nBuffer;
+                        if (nLength - nPos < nBuffer) { nRead = (int)(nLength - nPos); }
                         aByte = new byte[nRead];
                         nRead = fSRead.Read(aByte, 0, nRead);
 
@@ -348,6 +357,11 @@ namespace wr_Lib1.Security
                     // Error Handle
 
                     nReturn = -2;
+                }
+                finally
+                {
+                    if (fSRead != null) { fSRead.Close(); }
+                    if (fSWrite != null) { fSWrite.Close(); }
                 }
             }
             else

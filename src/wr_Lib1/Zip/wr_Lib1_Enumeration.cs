@@ -94,22 +94,32 @@ namespace wr_Lib1.Zip
                         
 
             ZipOutputStream zippedOut = new ZipOutputStream(new FileOutputStream(cZipFile));
-            ZipEntry entry = new ZipEntry(cFile);
-            entry.setMethod(ZipEntry.DEFLATED);
-            zippedOut.putNextEntry(entry);
-            
-            FileInputStream input = new FileInputStream(cFileName);
-
-            sbyte[] buffer = new sbyte[1024];
-            int cnt = 0;
-            while ((cnt = input.read(buffer, 0, buffer.Length)) > 0)
+            try
             {
-                zippedOut.write(buffer, 0, cnt);
+                ZipEntry entry = new ZipEntry(cFile);
+                entry.setMethod(ZipEntry.DEFLATED);
+                zippedOut.putNextEntry(entry);
+            
+                FileInputStream input = new FileInputStream(cFileName);
+                try
+                {
+                    sbyte[] buffer = new sbyte[1024];
+                    int cnt = 0;
+                    while ((cnt = input.read(buffer, 0, buffer.Length)) > 0)
+                    {
+                        zippedOut.write(buffer, 0, cnt);
+                    }
+                }
+                finally
+                {
+                    input.close();
+                }
+                zippedOut.closeEntry();
             }
-
-            input.close();
-            zippedOut.closeEntry();
-            zippedOut.close();
+            finally
+            {
+                zippedOut.close();
+            }
 
             try
             {
@@ -131,37 +141,48 @@ namespace wr_Lib1.Zip
             bool lReturn = false;
             string fileUnzipPath = cPath;
             ZipFile zipFile = new ZipFile(cZipFile);
-            foreach (ZipEntry entryt in new EnumerationAdapter(new EnumerationMethod(zipFile.entries)))
+            try
             {
-                if (!entryt.isDirectory())
+                foreach (ZipEntry entryt in new EnumerationAdapter(new EnumerationMethod(zipFile.entries)))
                 {
-                    java.io.InputStream ips = zipFile.getInputStream(entryt);
-                    try
+                    if (!entryt.isDirectory())
                     {
-                        System.IO.Directory.CreateDirectory(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entryt.getName()));
-                        java.io.FileOutputStream ops = new java.io.FileOutputStream(Path.Combine(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entryt.getName()), Path.GetFileName(entryt.getName())));
+                        java.io.InputStream ips = zipFile.getInputStream(entryt);
                         try
                         {
-                            int count = 0;                                   
-                            sbyte[] buff = new sbyte[1024];
-                            while ((count = ips.read(buff)) >= 0)
+                            // Keep each file inside the folder
+                            if (!Path.GetFullPath(Path.Combine(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entryt.getName()), Path.GetFileName(entryt.getName()))).StartsWith(Path.GetFullPath(fileUnzipPath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
                             {
-                                ops.write(buff, 0, count);
+                                throw new System.IO.IOException("Zip entry " + entryt.getName() + " is outside " + fileUnzipPath);
                             }
-                            lReturn = true;
+                            System.IO.Directory.CreateDirectory(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entryt.getName()));
+                            java.io.FileOutputStream ops = new java.io.FileOutputStream(Path.Combine(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entryt.getName()), Path.GetFileName(entryt.getName())));
+                            try
+                            {
+                                int count = 0;                                   
+                                sbyte[] buff = new sbyte[1024];
+                                while ((count = ips.read(buff)) >= 0)
+                                {
+                                    ops.write(buff, 0, count);
+                                }
+                                lReturn = true;
+                            }
+                            finally
+                            {
+                                ops.close();
+                            }
                         }
                         finally
                         {
-                            ops.close();
+                            ips.close();
                         }
-                    }
-                    finally
-                    {
-                        ips.close();
                     }
                 }
             }
-            zipFile.close();
+            finally
+            {
+                zipFile.close();
+            }
             return lReturn;
         }
     }

@@ -81,6 +81,10 @@ namespace wr_Lib1.Zip
                 while (!decompressor.finished())
                 {
                     int count = decompressor.inflate(buf);
+                    if (count == 0 && !decompressor.finished() && (decompressor.needsInput() || decompressor.needsDictionary()))
+                    {
+                        throw new System.IO.InvalidDataException("Compressed data is incomplete");
+                    }
                     bos.write(buf, 0, count);
                 }
             }

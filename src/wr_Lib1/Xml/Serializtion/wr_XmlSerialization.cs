@@ -54,9 +54,14 @@ namespace wr_Lib1.Xml.Serializtion
 
                 XmlSerializer serializer = new XmlSerializer(type);
                 StreamReader read = new StreamReader(cFile);
-
-                o = serializer.Deserialize(read);
-                read.Close();
+                try
+                {
+                    o = serializer.Deserialize(read);
+                }
+                finally
+                {
+                    read.Close();
+                }
             }
             catch { }
             return o;
@@ -69,9 +74,14 @@ namespace wr_Lib1.Xml.Serializtion
             {
                 XmlSerializer serializer = new XmlSerializer(obj.GetType());
                 StreamReader xReader = new StreamReader(cFile);
-
-                o = serializer.Deserialize(xReader);
-                xReader.Close();
+                try
+                {
+                    o = serializer.Deserialize(xReader);
+                }
+                finally
+                {
+                    xReader.Close();
+                }
             }
             catch { }
             return o;
@@ -99,8 +109,14 @@ namespace wr_Lib1.Xml.Serializtion
             {
                 XmlSerializer serializer = new XmlSerializer(obj.GetType());
                 StreamWriter writer = new StreamWriter(cFile);
-                serializer.Serialize(writer, obj);
-                writer.Close(); 
+                try
+                {
+                    serializer.Serialize(writer, obj);
+                }
+                finally
+                {
+                    writer.Close(); 
+                }
                 lReturn = true;
             }
             catch { }
