@@ -140,6 +140,7 @@ namespace wr_Lib1.Zip
         {
             bool lReturn = false;
             string fileUnzipPath = cPath;
+            string cFullPath = Path.GetFullPath(fileUnzipPath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             ZipFile zipFile = new ZipFile(cZipFile);
             try
             {
@@ -151,12 +152,13 @@ namespace wr_Lib1.Zip
                         try
                         {
                             // Keep each file inside the folder
-                            if (!Path.GetFullPath(Path.Combine(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entryt.getName()), Path.GetFileName(entryt.getName()))).StartsWith(Path.GetFullPath(fileUnzipPath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
+                            string cEntryFile = Path.Combine(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entryt.getName()), Path.GetFileName(entryt.getName()));
+                            if (!Path.GetFullPath(cEntryFile).StartsWith(cFullPath))
                             {
                                 throw new System.IO.IOException("Zip entry " + entryt.getName() + " is outside " + fileUnzipPath);
                             }
                             System.IO.Directory.CreateDirectory(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entryt.getName()));
-                            java.io.FileOutputStream ops = new java.io.FileOutputStream(Path.Combine(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entryt.getName()), Path.GetFileName(entryt.getName())));
+                            java.io.FileOutputStream ops = new java.io.FileOutputStream(cEntryFile);
                             try
                             {
                                 int count = 0;                                   
