@@ -30,38 +30,38 @@ namespace ALLANIX.Example
 
             wr_Encrypt1 oEncrypt = new wr_Encrypt1();
             string cCipher = oEncrypt.EncryptBinString(cText, cKey);
-            Console.WriteLine("J1 text encrypted to {0} characters, decrypted: {1}", cCipher.Length, Same(oEncrypt.DecryptBinString(cCipher, cKey) == cText));
+            Console.WriteLine("Text encrypted to {0} characters, decrypted: {1}", cCipher.Length, Same(oEncrypt.DecryptBinString(cCipher, cKey) == cText));
 
             int nEncrypt = oEncrypt.EncryptBinFile(cFile, cFile + ".enc", cKey);
             int nDecrypt = oEncrypt.DecryptBinFile(cFile + ".enc", cFile + ".dec", cKey);
-            Console.WriteLine("J2 file encrypted to {0}.enc ({1}), decrypted to {0}.dec ({2}): {3}", cFile, nEncrypt, nDecrypt, Same(File.ReadAllBytes(cFile + ".dec").SequenceEqual(bData)));
+            Console.WriteLine("File encrypted to {0}.enc ({1}), decrypted to {0}.dec ({2}): {3}", cFile, nEncrypt, nDecrypt, Same(File.ReadAllBytes(cFile + ".dec").SequenceEqual(bData)));
 
             wr_Zip1 oZip1 = new wr_Zip1();
             byte[] bZip = oZip1.CompressString(cText);
-            Console.WriteLine("J3 text of {0} bytes compressed to {1} bytes, decompressed: {2}", oZip1.ConvertStringToByteArray(cText).Length, bZip.Length, Same(oZip1.DecompressString(bZip) == cText));
+            Console.WriteLine("Text of {0} bytes compressed to {1} bytes, decompressed: {2}", oZip1.ConvertStringToByteArray(cText).Length, bZip.Length, Same(oZip1.DecompressString(bZip) == cText));
 
             byte[] bHead = bData.Take(30).ToArray();
             string cData64 = oZip1.ByteArrayToString64(bHead);
-            Console.WriteLine("J4 first {0} bytes as String64 {1}, back: {2}", bHead.Length, cData64, Same(oZip1.String64ToByteArray(cData64).SequenceEqual(bHead)));
+            Console.WriteLine("First {0} bytes as String64 {1}, back: {2}", bHead.Length, cData64, Same(oZip1.String64ToByteArray(cData64).SequenceEqual(bHead)));
 
             wr_Zip2 oZip2 = new wr_Zip2();
             bool lZip = oZip2.FileToZip(cFile + ".zip", cFile);
             bool lExtract = oZip2.ExtractToFile(cFile + ".zip", cFile + "_out");
             string cOut = Path.Combine(cFile + "_out", Path.GetFileName(cFile));
-            Console.WriteLine("J5 zipped to {0}.zip ({1}), extracted to {2} ({3}): {4}", cFile, lZip, cOut, lExtract, Same(File.ReadAllBytes(cOut).SequenceEqual(bData)));
+            Console.WriteLine("Zipped to {0}.zip ({1}), extracted to {2} ({3}): {4}", cFile, lZip, cOut, lExtract, Same(File.ReadAllBytes(cOut).SequenceEqual(bData)));
 
             wr_ArrayParameter oPara = new wr_ArrayParameter(new object[] { Path.GetFileName(cFile), bData.Length, cKey });
             wr_ArrayParameter oBack = new wr_ArrayParameter().Deserialization(oPara.Serialization());
-            Console.WriteLine("J7 parameters through XML: {0}", string.Join(", ", oBack.getArray()));
+            Console.WriteLine("Parameters through XML: {0}", string.Join(", ", oBack.getArray()));
 
             wr_XmlSerialization oXml = new wr_XmlSerialization();
             oXml.SerialFile(cFile + ".xml", oPara);
             oBack = (wr_ArrayParameter)oXml.DeserialFile(cFile + ".xml", "ALLANIX.wr_ArrayParameter");
-            Console.WriteLine("J6 parameters written to {0}.xml, read back by class name: {1}", cFile, string.Join(", ", oBack.getArray()));
+            Console.WriteLine("Parameters written to {0}.xml, read back by class name: {1}", cFile, string.Join(", ", oBack.getArray()));
 
             wr_getObject oObject = new wr_getObject("wr_Lib1.Zip.wr_Zip1");
             bZip = (byte[])oObject.runMethod("CompressString", new object[] { cText });
-            Console.WriteLine("J8 wr_Lib1.Zip.wr_Zip1 made by name compressed the text to {0} bytes: {1}", bZip.Length, Same(oZip1.DecompressString(bZip) == cText));
+            Console.WriteLine("wr_Lib1.Zip.wr_Zip1 made by name compressed the text to {0} bytes: {1}", bZip.Length, Same(oZip1.DecompressString(bZip) == cText));
             return 0;
         }
 

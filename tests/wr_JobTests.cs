@@ -11,7 +11,7 @@ using Xunit;
 namespace ALLANIX.Tests
 {
     /// <summary>
-    ///  One test a job of ../shared/jobs.md (J1 to J8), then the error paths they name
+    ///  One test for each job of the library, then the error paths of the file and XML jobs
     /// </summary>
     public class wr_JobTests : IDisposable
     {
@@ -35,7 +35,7 @@ namespace ALLANIX.Tests
         }
 
         [Fact]
-        public void J1_EncryptBinString_DecryptBinString()
+        public void EncryptBinString_DecryptBinString()
         {
             wr_Encrypt1 oEncrypt = new wr_Encrypt1();
 
@@ -48,7 +48,7 @@ namespace ALLANIX.Tests
         }
 
         [Fact]
-        public void J2_EncryptBinFile_DecryptBinFile()
+        public void EncryptBinFile_DecryptBinFile()
         {
             wr_Encrypt1 oEncrypt = new wr_Encrypt1();
             byte[] bData = new byte[3000];
@@ -63,7 +63,7 @@ namespace ALLANIX.Tests
         }
 
         [Fact]
-        public void J3_CompressString_DecompressString()
+        public void CompressString_DecompressString()
         {
             wr_Zip1 oZip = new wr_Zip1();
             string cRepeat = string.Concat(cText, cText, cText, cText, cText, cText);
@@ -77,7 +77,7 @@ namespace ALLANIX.Tests
         }
 
         [Fact]
-        public void J4_ByteArrayToString64_String64ToByteArray()
+        public void ByteArrayToString64_String64ToByteArray()
         {
             wr_Zip1 oZip = new wr_Zip1();
             byte[] bData = new byte[] { 0x00, 0xFF, 0x80, 0x7F, 0x3C, 0xC3, 0x12, 0xAB, 0xE9 };
@@ -89,7 +89,7 @@ namespace ALLANIX.Tests
         }
 
         [Fact]
-        public void J5_FileToZip_ExtractToFile()
+        public void FileToZip_ExtractToFile()
         {
             wr_Zip2 oZip = new wr_Zip2();
             string cFile = Path.Combine(cDir, "d", "report.txt");
@@ -112,7 +112,7 @@ namespace ALLANIX.Tests
         }
 
         [Fact]
-        public void J6_SerialFile_DeserialFile_ByClassName()
+        public void SerialFile_DeserialFile_ByClassName()
         {
             wr_XmlSerialization oXml = new wr_XmlSerialization();
             string cFile = Path.Combine(cDir, "para.xml");
@@ -124,7 +124,7 @@ namespace ALLANIX.Tests
         }
 
         [Fact]
-        public void J7_ArrayParameter_Serialization_Deserialization()
+        public void ArrayParameter_Serialization_Deserialization()
         {
             wr_ArrayParameter oPara = new wr_ArrayParameter();
             oPara.setArray(new object[] { "name", 42 });
@@ -138,7 +138,7 @@ namespace ALLANIX.Tests
         }
 
         [Fact]
-        public void J8_getObject_ByClassName()
+        public void getObject_ByClassName()
         {
             wr_getObject oObject = new wr_getObject("ALLANIX.wr_ArrayParameter", new object[] { new object[] { "a" } });
 
@@ -158,12 +158,12 @@ namespace ALLANIX.Tests
             string cFile = Path.Combine(cDir, "data.txt");
             File.WriteAllText(cFile, cText);
 
-            // J2: no such source file, and a destination that can't be made
+            // EncryptBinFile, DecryptBinFile: no such source file, and a destination that can't be made
             Assert.Equal(-1, oEncrypt.EncryptBinFile(Path.Combine(cDir, "none.txt"), cFile + ".enc", "key"));
             Assert.Equal(-1, oEncrypt.DecryptBinFile(Path.Combine(cDir, "none.txt"), cFile + ".dec", "key"));
             Assert.Equal(-2, oEncrypt.EncryptBinFile(cFile, Path.Combine(cDir, "no", "such.enc"), "key"));
 
-            // J6: malformed XML gives back no object of that class
+            // DeserialString: malformed XML gives back no object of that class
             wr_XmlSerialization oXml = new wr_XmlSerialization();
             Assert.IsNotType<wr_ArrayParameter>(oXml.DeserialString("<wr_ArrayParameter><aPara>", "ALLANIX.wr_ArrayParameter"));
         }
