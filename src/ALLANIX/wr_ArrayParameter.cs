@@ -46,7 +46,7 @@ namespace ALLANIX
 
         public string Serialization()
         {
-            return new wr_Lib1.Xml.Serializtion.wr_XmlSerialization().SerialString((wr_ArrayParameter)this);
+            return new wr_Lib1.Xml.Serializtion.wr_XmlSerialization().SerialString(this);
         }
 
         public wr_ArrayParameter Deserialization(string xData)

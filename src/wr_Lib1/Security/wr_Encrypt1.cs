@@ -84,7 +84,7 @@ namespace wr_Lib1.Security
                     b3 = (byte)((rByte[nC1+1] & 0xE0) >> 5 & 0x07);
                     b1 = (byte)(b1 | b3);
                     // Set Data
-                    rByte[nC1] = (byte)b1;
+                    rByte[nC1] = b1;
                 }
 
                     // Shift Last
@@ -92,7 +92,7 @@ namespace wr_Lib1.Security
                     // Add First 3 bit of First Data
                     b1 = (byte)(b1 | b2);
                     // Set Data
-                    rByte[nC1] = (byte)b1;
+                    rByte[nC1] = b1;
                 
 
             }
@@ -186,7 +186,7 @@ namespace wr_Lib1.Security
                     // Recover Remain bit
                     b1 = (byte)(b1 | b3);
                     // Set Data
-                    rByte[nC1] = (byte)b1;
+                    rByte[nC1] = b1;
                 }
 
                 // UnShift Last
@@ -194,7 +194,7 @@ namespace wr_Lib1.Security
                 // Add Last 3 bit of Last Data
                 b1 = (byte)(b1 | b2);
                 // Set Data
-                rByte[nC1] = (byte)b1;
+                rByte[nC1] = b1;
                 
 
             }

@@ -184,30 +184,30 @@ namespace wr_Lib1.Zip
                 b7 = (byte)((((((b1 & 0x03) << 4) & 0x30) | ((b2 & 0x03) << 2) & 0x0C) | (b3 & 0x03)));
 
 
-                b4 = (byte)((((int)b4) & 0x3F) | 0x40);
+                b4 = (byte)((b4 & 0x3F) | 0x40);
 
-                b5 = (byte)((((int)b5) & 0x3F) | 0x40);
+                b5 = (byte)((b5 & 0x3F) | 0x40);
 
-                b6 = (byte)((((int)b6) & 0x3F) | 0x40);
+                b6 = (byte)((b6 & 0x3F) | 0x40);
 
-                b7 = (byte)((((int)b7) & 0x3F) | 0x40);
+                b7 = (byte)((b7 & 0x3F) | 0x40);
 
 
-                rByte[j] = (byte)b4;
+                rByte[j] = b4;
 
                 if (!(j + 1 >= nResult))
                 {
-                    rByte[j + 1] = (byte)b5;
+                    rByte[j + 1] = b5;
                 }
 
                 if (!(j + 2 >= nResult))
                 {
-                    rByte[j + 2] = (byte)b6;
+                    rByte[j + 2] = b6;
                 }
 
                 if (!(j + 3 >= nResult))
                 {
-                    rByte[j + 3] = (byte)b7;
+                    rByte[j + 3] = b7;
                 }
               
                 i = i + 3;
@@ -273,16 +273,16 @@ namespace wr_Lib1.Zip
                 b3 = (byte)(((((b4 & 0x3f) << 6) & 0xc0) | (((b5 & 0x3f) << 4) & 0x30) | (((b6 & 0x3f) << 2) & 0x0c) | (((b7 & 0x3f)) & 0x03)));
 
 
-                rByte[j] = (byte)b1;
+                rByte[j] = b1;
 
                 if (!(j + 1 >= nResult))
                 {
-                    rByte[j + 1] = (byte)b2;
+                    rByte[j + 1] = b2;
                 }
 
                 if (!(j + 2 >= nResult))
                 {
-                    rByte[j + 2] = (byte)b3;
+                    rByte[j + 2] = b3;
                 }
 
                i = i + 4;

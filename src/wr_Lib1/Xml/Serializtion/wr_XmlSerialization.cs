@@ -94,7 +94,7 @@ namespace wr_Lib1.Xml.Serializtion
             {
                 XmlSerializer serializer = new XmlSerializer(obj.GetType());
                 StringWriter stringWriter = new StringWriter();
-                serializer.Serialize((TextWriter)stringWriter, obj);
+                serializer.Serialize(stringWriter, obj);
                 cStr = stringWriter.ToString();
                 stringWriter.Close();
             }
