@@ -145,7 +145,7 @@ namespace wr_Lib1.Security
 
         public byte[] DecryptBin(byte[] bDatas, byte[] bKeys)
         {
-            int nC1, nC2, nC3;
+            int nC1, nC3;
             int nDataLen = bDatas.Length;
             int nKeyLen = bKeys.Length;
 
@@ -156,7 +156,6 @@ namespace wr_Lib1.Security
             // Start Round Decrypt            
 
             nC1 = 0;
-            nC2 = 0;
             nC3 = nKeyLen - 1 ;
             for (nC1 = 0; nC1 < nDataLen; nC1++) 
             {
@@ -200,7 +199,6 @@ namespace wr_Lib1.Security
             }
             // XOR Keys again
 
-            nC2 = 0;
             nC1 = 0;
             nC3 = 0;
             for (nC1 = 0; nC1 < nDataLen; nC1++)

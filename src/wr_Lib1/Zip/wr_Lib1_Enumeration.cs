@@ -89,8 +89,6 @@ namespace wr_Lib1.Zip
             string cPathFile = cFileName;
             string[] aFName = cPathFile.Split(Path.DirectorySeparatorChar);
             string cFile = aFName[aFName.Length-1];
-            string[] aExFile = cFile.Split('.');
-            string cExFile = aExFile[aExFile.Length - 1];
                         
 
             ZipOutputStream zippedOut = new ZipOutputStream(new FileOutputStream(cZipFile));

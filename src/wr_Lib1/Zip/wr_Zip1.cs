@@ -149,7 +149,7 @@ namespace wr_Lib1.Zip
                 nResult++;
             }
 
-            byte b1, b2, b3, b4, b5, b6, b7, b8, ch;
+            byte b1, b2, b3, b4, b5, b6, b7;
 
             byte[] rByte = new byte[nResult];
 
@@ -233,7 +233,7 @@ namespace wr_Lib1.Zip
 
             nResult = nLength * 6 /8;
 
-            byte b1, b2, b3, b4, b5, b6, b7, b8, ch;
+            byte b1, b2, b3, b4, b5, b6, b7;
 
             byte[] rByte = new byte[nResult];
 
