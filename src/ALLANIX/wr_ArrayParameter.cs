@@ -51,8 +51,7 @@ namespace ALLANIX
 
         public wr_ArrayParameter Deserialization(string xData)
         {
-            wr_ArrayParameter oResult = (wr_ArrayParameter)new wr_Lib1.Xml.Serializtion.wr_XmlSerialization().DeserialString(xData, this);
-            return oResult;
+            return (wr_ArrayParameter)new wr_Lib1.Xml.Serializtion.wr_XmlSerialization().DeserialString(xData, this);
         }
     }
 }

@@ -24,8 +24,7 @@ namespace wr_Lib1.Security
 
         public byte[] EncryptBinByte(string sData, string sKey)
         {            
-            byte[] bRes = EncryptBin(ConvertStringToByteArray(sData), ConvertStringToByteArray(sKey));
-            return bRes;
+            return EncryptBin(ConvertStringToByteArray(sData), ConvertStringToByteArray(sKey));
         }
 
         public string EncryptBinString(byte[] bDatas,byte[] bKeys)
@@ -127,8 +126,7 @@ namespace wr_Lib1.Security
 
         public byte[] DecryptBinByte(string sData, string sKey)
         {            
-            byte[] bRes = DecryptBin(ConvertStringToByteArray(sData), ConvertStringToByteArray(sKey));
-            return bRes;
+            return DecryptBin(ConvertStringToByteArray(sData), ConvertStringToByteArray(sKey));
         }
 
         public string DecryptBinString(byte[] bDatas, byte[]bKeys)
@@ -225,8 +223,7 @@ namespace wr_Lib1.Security
         public byte[] ConvertStringToByteArray(string cStr)
         {
             System.Text.Encoding enc = System.Text.Encoding.GetEncoding("Windows-874");            
-            byte[] bites=enc.GetBytes(cStr);
-            return bites;
+            return enc.GetBytes(cStr);
         }
 
         /// <summary>
@@ -237,8 +234,7 @@ namespace wr_Lib1.Security
         /// 
         public string ConvertByteArrayToString(byte[] bByte)
         {
-            string cStr = System.Text.Encoding.GetEncoding("Windows-874").GetString(bByte);
-            return cStr;
+            return System.Text.Encoding.GetEncoding("Windows-874").GetString(bByte);
         }
 
 

@@ -107,8 +107,7 @@ namespace wr_Lib1.Zip
         public byte[] ConvertStringToByteArray(string cStr)
         {
             System.Text.Encoding enc = System.Text.Encoding.GetEncoding("Windows-874");
-            byte[] bites = enc.GetBytes(cStr);
-            return bites;
+            return enc.GetBytes(cStr);
         }
 
         /// <summary>
@@ -119,8 +118,7 @@ namespace wr_Lib1.Zip
         /// 
         public string ConvertByteArrayToString(byte[] bByte)
         {
-            string cStr = System.Text.Encoding.GetEncoding("Windows-874").GetString(bByte);
-            return cStr;
+            return System.Text.Encoding.GetEncoding("Windows-874").GetString(bByte);
         }
 
         /// <summary>
@@ -137,7 +135,6 @@ namespace wr_Lib1.Zip
             int i, j;
         
 		    int nLength, nResult;
-            string cData = "";
 
 
             nLength = buffer.Length;
@@ -215,8 +212,7 @@ namespace wr_Lib1.Zip
                 j = j + 4;
             }
 
-        cData = cData+ConvertByteArrayToString(rByte);
-		  return cData;
+            return ConvertByteArrayToString(rByte);
         }
 
 
