@@ -142,20 +142,20 @@ namespace wr_Lib1.Zip
             ZipFile zipFile = new ZipFile(cZipFile);
             try
             {
-                foreach (ZipEntry entryt in new EnumerationAdapter(new EnumerationMethod(zipFile.entries)))
+                foreach (ZipEntry entry in new EnumerationAdapter(new EnumerationMethod(zipFile.entries)))
                 {
-                    if (!entryt.isDirectory())
+                    if (!entry.isDirectory())
                     {
-                        java.io.InputStream ips = zipFile.getInputStream(entryt);
+                        java.io.InputStream ips = zipFile.getInputStream(entry);
                         try
                         {
                             // Keep each file inside the folder
-                            string cEntryFile = Path.Combine(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entryt.getName()), Path.GetFileName(entryt.getName()));
+                            string cEntryFile = Path.Combine(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entry.getName()), Path.GetFileName(entry.getName()));
                             if (!Path.GetFullPath(cEntryFile).StartsWith(cFullPath))
                             {
-                                throw new System.IO.IOException("Zip entry " + entryt.getName() + " is outside " + fileUnzipPath);
+                                throw new System.IO.IOException("Zip entry " + entry.getName() + " is outside " + fileUnzipPath);
                             }
-                            System.IO.Directory.CreateDirectory(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entryt.getName()));
+                            System.IO.Directory.CreateDirectory(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entry.getName()));
                             java.io.FileOutputStream ops = new java.io.FileOutputStream(cEntryFile);
                             try
                             {

@@ -53,14 +53,14 @@ namespace wr_Lib1.Xml.Serializtion
                 Type type = executingAssembly.GetType(cClassName);
 
                 XmlSerializer serializer = new XmlSerializer(type);
-                StreamReader read = new StreamReader(cFile);
+                StreamReader xReader = new StreamReader(cFile);
                 try
                 {
-                    o = serializer.Deserialize(read);
+                    o = serializer.Deserialize(xReader);
                 }
                 finally
                 {
-                    read.Close();
+                    xReader.Close();
                 }
             }
             catch { }
