@@ -150,12 +150,13 @@ namespace wr_Lib1.Zip
                         try
                         {
                             // Keep each file inside the folder
-                            string cEntryFile = Path.Combine(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entry.getName()), Path.GetFileName(entry.getName()));
+                            string cEntryDir = fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entry.getName());
+                            string cEntryFile = Path.Combine(cEntryDir, Path.GetFileName(entry.getName()));
                             if (!Path.GetFullPath(cEntryFile).StartsWith(cFullPath))
                             {
                                 throw new System.IO.IOException("Zip entry " + entry.getName() + " is outside " + fileUnzipPath);
                             }
-                            System.IO.Directory.CreateDirectory(fileUnzipPath + Path.DirectorySeparatorChar + Path.GetDirectoryName(entry.getName()));
+                            System.IO.Directory.CreateDirectory(cEntryDir);
                             java.io.FileOutputStream ops = new java.io.FileOutputStream(cEntryFile);
                             try
                             {
